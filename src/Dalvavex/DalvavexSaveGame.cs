@@ -44,6 +44,7 @@ namespace Dalvavex
             GameStatus gameStatus = new GameStatus();
             gameStatus.game_Name = GameController.GameName;
             gameStatus.game_Id = GameController.GameId;
+            gameStatus.game_Score = MissionController.MissionScore;
             gameStatus.game_Date = System.DateTime.Now;            
 
             bf.Serialize(file, gameStatus);

@@ -56,7 +56,8 @@ namespace Dalvavex {
 
         private void DrawDetails () {
             if (GameController.GameScheme != null) {
-                
+                missionGraphic.sprite = GameController.GameScheme.missions[0].missionImage;
+                missionDetails.text = selectedGame.game_Name + "\n" + selectedGame.game_Date.ToString("yyyy-MM-dd HH:mm") + "\n" + selectedGame.game_Score;
             }
         }
     }
