@@ -45,6 +45,7 @@ namespace UnityEngine
         {
             List<GameObject> made = building = new List<GameObject>();
             try { build(); } finally { building = null; }
+            made.RemoveAll(g => RootOf(g).isPrefabAsset);
             foreach (GameObject g in made) g.live = true;
             objects.AddRange(made);
             foreach (GameObject g in made)
@@ -60,11 +61,13 @@ namespace UnityEngine
         /// <summary>A prefab asset is never woken, updated or destroyed by a scene change; only its clones live.</summary>
         public static void MarkPrefab(GameObject prefab)
         {
+            prefab.isPrefabAsset = true;
             List<GameObject> tree = Tree(prefab);
-            building?.RemoveAll(tree.Contains);
             objects.RemoveAll(tree.Contains);
             foreach (GameObject g in tree) g.live = false;
         }
+
+        static GameObject RootOf(GameObject g) => g.transform.parent is null ? g : RootOf(g.transform.parent.gameObject);
 
         public static void Press(KeyCode key)
         {

@@ -34,7 +34,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool live;
+        internal bool live, isPrefabAsset;
         bool active = true;
 
         public string tag = "Untagged";
