@@ -45,7 +45,8 @@ namespace Dalvavex
 
         float Noise(float seed, float t)
         {
-            return Mathf.PerlinNoise(seed, t) * 2 - 1;
+            // Off the lattice, where the noise would always be 0.5.
+            return Mathf.PerlinNoise(seed + 0.5f, t) * 2 - 1;
         }
     }
 }
