@@ -449,7 +449,7 @@ namespace UnityEngine
                 bool engineType = t.Assembly == typeof(EngineHost).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (f.IsNotSerialized || !engineType && !f.IsPublic) continue;
+                    if (f.Attributes.HasFlag(FieldAttributes.NotSerialized) || !engineType && !f.IsPublic) continue;
                     f.SetValue(to, mapper(f.GetValue(from)));
                 }
             }
@@ -487,7 +487,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public))
                 {
-                    if (f.IsNotSerialized || f.GetValue(target) != null) continue;
+                    if (f.Attributes.HasFlag(FieldAttributes.NotSerialized) || f.GetValue(target) != null) continue;
                     Type type = f.FieldType;
                     if (type == typeof(string)) f.SetValue(target, "");
                     else if (type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
