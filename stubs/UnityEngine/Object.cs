@@ -26,7 +26,6 @@ namespace UnityEngine
         public override string ToString() => name;
 
         public static void Destroy(Object obj) => EngineHost.Destroy(obj);
-        public static T Instantiate<T>(T original) where T : Object => (T)EngineHost.Instantiate(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)EngineHost.Instantiate(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)EngineHost.Instantiate(original, null, position, rotation);
     }
@@ -39,7 +38,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
@@ -131,7 +129,6 @@ namespace UnityEngine
         internal bool awoken, enableCalled, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
     }
 
     public class ScriptableObject : Object

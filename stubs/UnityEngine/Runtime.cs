@@ -143,10 +143,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour { }
 
-    public class Texture2D : Object
-    {
-        public Texture2D(int width, int height) { }
-    }
+    public class Texture2D : Object { }
 
     /// <summary>Art is not part of the stand-in: a sprite is a named placeholder.</summary>
     public class Sprite : Object { }

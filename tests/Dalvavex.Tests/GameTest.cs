@@ -13,7 +13,7 @@ namespace Dalvavex.Tests
     /// Each test starts the game as the example does: a clean engine, an empty data folder and MainMenu loaded.
     /// The engine's state is static, so tests run one at a time.
     /// </summary>
-    public abstract class GameTest
+    public abstract class GameTest : IDisposable
     {
         protected static readonly string Data = Path.Combine(Path.GetTempPath(), "dalvavex-tests-" + Environment.ProcessId);
 
@@ -37,6 +37,9 @@ namespace Dalvavex.Tests
             EngineHost.LoadScene("MainMenu");
             EngineHost.Frame();
         }
+
+        /// <summary>An exception in the game's messages or coroutines fails the test.</summary>
+        public void Dispose() => Assert.Empty(EngineHost.Exceptions);
 
         protected static string Do(string line) => Commands.Execute(line);
         protected static GameObject Find(string path) => Commands.Find(path);
