@@ -48,14 +48,7 @@ namespace UnityEngine
             made.RemoveAll(g => RootOf(g).isPrefabAsset);
             foreach (GameObject g in made) g.live = true;
             objects.AddRange(made);
-            foreach (GameObject g in made)
-            {
-                foreach (Component c in g.components.ToArray())
-                {
-                    if (g.destroyed || !g.activeInHierarchy) break;
-                    if (c is MonoBehaviour b && !b.destroyed) Wake(b);
-                }
-            }
+            foreach (GameObject g in made) WakeComponents(g);
         }
 
         /// <summary>A prefab asset is never woken, updated or destroyed by a scene change; only its clones live.</summary>
@@ -174,13 +167,20 @@ namespace UnityEngine
             else if (wasActive && !now) Deactivate(g);
         }
 
-        static void Activate(GameObject g)
+        /// <summary>Wakes the object's behaviours in order while the object stays active.</summary>
+        static void WakeComponents(GameObject g)
         {
             foreach (Component c in g.components.ToArray())
             {
-                if (!g.activeInHierarchy) return;
+                if (g.destroyed || !g.activeInHierarchy) return;
                 if (c is MonoBehaviour b && !b.destroyed) Wake(b);
             }
+        }
+
+        static void Activate(GameObject g)
+        {
+            WakeComponents(g);
+            if (!g.activeInHierarchy) return;
             foreach (Transform child in g.transform.children.ToArray())
             {
                 if (child.gameObject.live && child.gameObject.activeInHierarchy) Activate(child.gameObject);
@@ -189,17 +189,20 @@ namespace UnityEngine
 
         static void Deactivate(GameObject g)
         {
-            foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToArray())
-            {
-                StopCoroutines(b);
-                if (!b.enableCalled) continue;
-                b.enableCalled = false;
-                Send(b, "OnDisable");
-            }
+            foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToArray()) Disable(b);
             foreach (Transform child in g.transform.children.ToArray())
             {
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
             }
+        }
+
+        /// <summary>Its coroutines stop, and OnDisable runs if it was enabled.</summary>
+        static void Disable(MonoBehaviour b)
+        {
+            StopCoroutines(b);
+            if (!b.enableCalled) return;
+            b.enableCalled = false;
+            Send(b, "OnDisable");
         }
 
         static List<GameObject> Tree(GameObject root)
@@ -220,11 +223,7 @@ namespace UnityEngine
             if (!obj) return;
             if (obj is Component component)
             {
-                if (component is MonoBehaviour b)
-                {
-                    StopCoroutines(b);
-                    if (b.enableCalled) { b.enableCalled = false; Send(b, "OnDisable"); }
-                }
+                if (component is MonoBehaviour b) Disable(b);
                 component.destroyed = true;
                 component.gameObject.components.Remove(component);
                 return;
