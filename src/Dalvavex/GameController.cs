@@ -30,6 +30,8 @@ namespace Dalvavex
 
         private void Awake () {
             instance = this;
+            GameplayController.GameOn = false;
+            GameplayController.PauseOn = false;
         }
         public static void  NewGame (string givenName) {
             gameName = givenName;

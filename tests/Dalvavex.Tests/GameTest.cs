@@ -30,8 +30,6 @@ namespace Dalvavex.Tests
             MissionController.MissionScore = 0;
             SpawnerController.EnemyList.Clear();
             ObstaclesController.TargetList.Clear();
-            GameplayController.GameOn = false;
-            GameplayController.PauseOn = false;
             UnityEngine.Random.InitState(7);
             Scenes.Register();
             EngineHost.LoadScene("MainMenu");

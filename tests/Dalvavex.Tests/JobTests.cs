@@ -146,6 +146,11 @@ namespace Dalvavex.Tests
             Do("click Mission/EndScreen/Finish");
             Do("wait 1");
             Assert.Equal("MainMenu", EngineHost.SceneName);
+            Assert.False(GameplayController.GameOn);
+            Assert.False(GameplayController.PauseOn);
+            Do("click Canvas/MenuButton");
+            Do("wait 1");
+            Assert.Equal(0f, ((RectTransform)Find("Canvas/Menu").transform).anchoredPosition.x);
             string file = Assert.Single(Directory.GetFiles(Path.Combine(Data, "Scores")));
             GameStatus status;
             using (FileStream stream = File.OpenRead(file)) status = (GameStatus)new BinaryFormatter().Deserialize(stream);
