@@ -145,7 +145,7 @@ namespace Dalvavex.Example
         {
             GameObject target = Find(path);
             if (target == null) return "no object at " + path;
-            string shown = path + ": active=" + target.activeInHierarchy;
+            string shown = path + ": active=" + target.activeInHierarchy + " position=" + target.transform.position + " up=" + target.transform.up;
             Text text = target.GetComponent<Text>();
             if (text != null) shown += " text=\"" + text.text.Replace("\n", " | ") + "\"";
             Slider slider = target.GetComponent<Slider>();
@@ -156,6 +156,10 @@ namespace Dalvavex.Example
             if (toggle != null) shown += " toggle=" + toggle.isOn;
             Image image = target.GetComponent<Image>();
             if (image != null) shown += " image=" + (image.sprite == null ? "none" : image.sprite.name);
+            AudioSource audio = target.GetComponent<AudioSource>();
+            if (audio != null) shown += " audio=" + (audio.clip == null ? "none" : audio.clip.name) + (audio.isPlaying ? " playing" : " stopped") + " volume=" + audio.volume.ToString("0.##", CultureInfo.InvariantCulture);
+            ScrollRect scroll = target.GetComponent<ScrollRect>();
+            if (scroll != null) shown += " scroll=" + scroll.verticalNormalizedPosition.ToString("0.00", CultureInfo.InvariantCulture);
             if (target.transform.childCount > 0) shown += " children=" + string.Join(",", Enumerable.Range(0, target.transform.childCount).Select(i => target.transform.GetChild(i).name));
             return shown;
         }
