@@ -87,8 +87,7 @@ namespace Dalvavex
             FXSourceStatic.clip = toPlay;     
             if (mute)
             {
-                MuteMusic();
-                yield return new WaitForSeconds(instance.audioSettings.mutingTime);
+                yield return StartCoroutine(Mute(instance.audioSettings.musicMutedVolume, instance.audioSettings.mutingTime));
             }
             FXSourceStatic.Play();
             if (mute)
@@ -137,14 +136,12 @@ namespace Dalvavex
             if (coroutineCounter == 0)
             {
                
-                   
+                    // Fifty equal steps from the volume the fade starts at, whatever it was muted to.
+                    float step = (baseMusicVolume - musicSourceStatic.volume) / iterations;
                     while (musicSourceStatic.volume < baseMusicVolume)
                     {
 
-                        // The step is based on musicMutedVolume whatever the volume was muted to.
-                        // With base 1 and musicMutedVolume 0.2, recovering from 0 takes 63 steps
-                        // of 0.016.
-                        musicSourceStatic.volume = musicSourceStatic.volume + (baseMusicVolume - instance.audioSettings.musicMutedVolume) / iterations;
+                        musicSourceStatic.volume = musicSourceStatic.volume + step;
                         yield return new WaitForSeconds(instance.audioSettings.unMutingTime / iterations);
 
                     }
@@ -171,16 +168,18 @@ namespace Dalvavex
             FXSourceStatic.UnPause();
         }
         /// <summary>
-        /// Uses Stop, not Pause, so MeltMusic restarts the clip from the beginning. playMusic stays
-        /// true, so KeepMusic starts a random track within a second.
+        /// Uses Stop, not Pause, so MeltMusic restarts the clip from the beginning. playMusic is
+        /// false until then, so KeepMusic does not start another track meanwhile.
         /// </summary>
         public static void FreezeMusic()
         {
             musicSourceStatic.Stop();
+            playMusic = false;
         }
         public static void MeltMusic()
         {
             musicSourceStatic.Play();
+            playMusic = true;
         }
         /// <summary>
         /// Checks once a second and picks a new track when the current one has ended. It only

@@ -35,6 +35,7 @@ namespace Dalvavex {
             }
         }
         public void QuitCredits() {
+            StopAllCoroutines();
             creditsScrollRect.gameObject.SetActive(false);
             creditsImage.gameObject.SetActive(false);
         }

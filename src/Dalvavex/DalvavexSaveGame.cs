@@ -39,6 +39,7 @@ namespace Dalvavex
             BinaryFormatter bf = new BinaryFormatter();
             // One file per game name and id, so saving again with the same pair replaces the
             // earlier file.
+            Directory.CreateDirectory(directory);
             FileStream file = File.Create(directory + "/ save_" + GameController.GameName + "_" + GameController.GameId + ".dat");
 
             GameStatus gameStatus = new GameStatus();

@@ -24,14 +24,14 @@ namespace Dalvavex {
         public IEnumerator FadeBlackCoroutine (DelegateType delegateFunction) {
             GameplayController.HoldOn = true;
             while (dark.color.a < 1) {
-                dark.color = new Color(dark.color.r, dark.color.g, dark.color.b, dark.color.a + 0.01f);
-                yield return new WaitForSeconds(fadeInTime/100);
+                dark.color = new Color(dark.color.r, dark.color.g, dark.color.b, dark.color.a + Time.deltaTime/fadeInTime);
+                yield return null;
             }
             delegateFunction();
             yield return new WaitForSeconds(fadeStopTime);
             while (dark.color.a > 0) {
-                dark.color = new Color(dark.color.r, dark.color.g, dark.color.b, dark.color.a - 0.01f);
-                yield return new WaitForSeconds(fadeOutTime/100);
+                dark.color = new Color(dark.color.r, dark.color.g, dark.color.b, dark.color.a - Time.deltaTime/fadeOutTime);
+                yield return null;
             }
             GameplayController.HoldOn = false;
         }

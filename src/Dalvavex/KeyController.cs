@@ -59,7 +59,7 @@ namespace Dalvavex {
 
         private void AssignButton () {
             if (isWaitingPrimary) {
-                if (Input.anyKey) {
+                if (Input.anyKeyDown) {
                     foreach (KeyCode kcode in System.Enum.GetValues(typeof(KeyCode))) {
                       if (Input.GetKeyDown(kcode)) {
                         primaryCode = kcode;
@@ -72,7 +72,7 @@ namespace Dalvavex {
             }
 
             if (isWaitingSecondary) {
-                if (Input.anyKey) {
+                if (Input.anyKeyDown) {
                     foreach (KeyCode kcode in System.Enum.GetValues(typeof(KeyCode))) {
                       if (Input.GetKeyDown(kcode)) {
                         secondaryCode = kcode;

@@ -31,10 +31,9 @@ namespace Dalvavex {
         public void AttachLoadPath (string pathToAttach) {
             if (File.Exists(pathToAttach)) {
                 BinaryFormatter formatter = new BinaryFormatter();
-                FileStream saveFile = File.Open(pathToAttach, FileMode.Open);
-
-                loadedStatus = (GameStatus) formatter.Deserialize(saveFile);
-                saveFile.Close();
+                using (FileStream saveFile = File.Open(pathToAttach, FileMode.Open)) {
+                    loadedStatus = (GameStatus) formatter.Deserialize(saveFile);
+                }
 
                 gameName.text = loadedStatus.game_Name;
                 gameDate.text = File.GetLastWriteTime(pathToAttach).ToString("yyyy-MM-dd HH:mm");

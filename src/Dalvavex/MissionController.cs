@@ -126,8 +126,9 @@ namespace Dalvavex
 
         void Update()
         {
-            // Runs every frame, so GameOver is called again on each frame HP stays at or below 0.
-            if (superHP <= 0) {
+            // Runs every frame; the pause that GameOver sets keeps it from being called again while
+            // the game stays paused.
+            if (superHP <= 0 && !GameplayController.PauseOn) {
                 GameOver();
             }
         }

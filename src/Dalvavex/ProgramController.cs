@@ -1,6 +1,8 @@
 using UnityEngine;
 using Dalvavex;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 
 namespace Dalvavex
 {
@@ -9,12 +11,16 @@ namespace Dalvavex
 	   
 
 		/// <summary>
-		/// Saves the config before stopping the editor's play mode.
+		/// Saves the config before stopping the editor's play mode, or quitting a built game.
 		/// </summary>
 		public static void QuitGame()
 		{
 			ConfigController.SaveConfig();
+#if UNITY_EDITOR
 			EditorApplication.isPlaying = false;
+#else
+			Application.Quit();
+#endif
 		}
 
 

@@ -129,6 +129,7 @@ namespace UnityEngine
         internal bool awoken, enableCalled, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
     }
 
     public class ScriptableObject : Object

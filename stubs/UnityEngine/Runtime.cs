@@ -39,6 +39,7 @@ namespace UnityEngine
         /// <summary>True during the one frame after the release.</summary>
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool anyKey => held.Count > 0;
+        public static bool anyKeyDown => down.Count > 0;
     }
 
     public static class Debug

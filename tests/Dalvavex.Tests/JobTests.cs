@@ -69,7 +69,9 @@ namespace Dalvavex.Tests
             Assert.True(MissionController.SuperHP <= 0);
             Assert.True(GameplayController.PauseOn);
             Assert.True(Find("Mission/EndScreen").activeSelf);
-            Assert.Single(Directory.GetFiles(Path.Combine(Data, "Scores")));
+            File.Delete(Assert.Single(Directory.GetFiles(Path.Combine(Data, "Scores"))));
+            Do("wait 1");
+            Assert.Empty(Directory.GetFiles(Path.Combine(Data, "Scores")));
         }
 
         [Fact]
@@ -243,6 +245,11 @@ namespace Dalvavex.Tests
             AudioSource second = Get<AudioSource>("GameManager/Music2nd@");
             Assert.Equal("Theme2", music.clip.name);
             Assert.True(music.isPlaying);
+            AudioController.FreezeMusic();
+            Do("wait 2");
+            Assert.False(music.isPlaying);
+            AudioController.MeltMusic();
+            Assert.True(music.isPlaying);
             AudioClip song = AudioClip.Create("Song", 44100 * 30, 2, 44100, false);
             AudioController.PlayOnSecond(song);
             Do("wait 1");
@@ -283,9 +290,14 @@ namespace Dalvavex.Tests
             Do("click Canvas/Menu/CreditsButton");
             Do("wait 0.5");
             Assert.True(Find("Canvas/Credits/Scroll").activeSelf);
-            Assert.True(Get<ScrollRect>("Canvas/Credits/Scroll").verticalNormalizedPosition > 1);
+            ScrollRect scroll = Get<ScrollRect>("Canvas/Credits/Scroll");
+            float scrolled = scroll.verticalNormalizedPosition;
+            Assert.True(scrolled > 1);
             Do("click Canvas/Credits/Back");
             Assert.False(Find("Canvas/Credits/Picture").activeSelf);
+            Do("click Canvas/Menu/CreditsButton");
+            Do("wait 0.5");
+            Assert.Equal(scrolled, scroll.verticalNormalizedPosition);
 
             Get<GUIMoveUpController>("Canvas/Load").MoveUp();
             Assert.True(Find("Canvas/Load").activeSelf);
@@ -344,7 +356,10 @@ namespace Dalvavex.Tests
 
             GameplayController.GameOn = false;
             EngineHost.Frame();
-            Assert.False(Find("HUD").activeSelf);
+            Assert.False(Find("HUD/ScoreText%").activeInHierarchy);
+            GameplayController.GameOn = true;
+            EngineHost.Frame();
+            Assert.True(Find("HUD/ScoreText%").activeInHierarchy);
         }
 
         [Fact]

@@ -65,10 +65,13 @@ namespace Dalvavex.Tests
         {
             string folder = Path.Combine(Data, "Scores");
             Directory.Delete(folder, true);
-            Assert.False(DalvavexSaveGame.CanLoad());
-            Assert.True(Directory.Exists(folder));
             GameController.GameName = "Eve";
             GameController.GameId = 4;
+            DalvavexSaveGame.Save();
+            Assert.True(DalvavexSaveGame.CanLoad());
+            Directory.Delete(folder, true);
+            Assert.False(DalvavexSaveGame.CanLoad());
+            Assert.True(Directory.Exists(folder));
             DalvavexSaveGame.Save();
             DalvavexSaveGame.Save();
             Assert.True(DalvavexSaveGame.CanLoad());
@@ -295,6 +298,10 @@ namespace Dalvavex.Tests
             AudioController.PlayFX(AudioClip.Create("Other", 4410, 2, 44100, false), false);
             Assert.Same(voice, fx.clip);
             Do("wait 3");
+            Assert.True(music.volume >= 0.3f);
+
+            AudioController.PlayFX(AudioClip.Create("Short", 4410, 2, 44100, false), true);
+            Do("wait 2");
             Assert.True(music.volume >= 0.3f);
         }
     }
