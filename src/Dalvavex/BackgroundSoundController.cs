@@ -76,8 +76,7 @@ namespace Dalvavex
         /// </summary>
         public void PlayRandomFromCollection()
         {
-            AudioClip tempAudioClip3 = backGroundClipGroup1[UnityEngine.Random.Range(0, backGroundClipGroup1.Length)];
-            audioSource.clip = tempAudioClip3;
+            audioSource.clip = backGroundClipGroup1[UnityEngine.Random.Range(0, backGroundClipGroup1.Length)];
             audioSource.Play();
         }
     }

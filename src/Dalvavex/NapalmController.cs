@@ -32,7 +32,7 @@ namespace Dalvavex
             {
                 if (boom != null)
                 {
-                    GameObject newBoomInstance = Instantiate(boom,
+                    Instantiate(boom,
                         transform.position + direction.normalized * (distance / 2) + (-direction.normalized * (i * distance / noOfBooms)),
                         transform.rotation);
                 }

@@ -100,7 +100,7 @@ namespace Dalvavex
         {
             if (explosion != null)
             {
-                GameObject newExplosion = Instantiate(explosion, transform.position, transform.rotation);
+                Instantiate(explosion, transform.position, transform.rotation);
             }
         }
         #endregion
