@@ -84,7 +84,7 @@ namespace Dalvavex
                 }
 
                // A startAmmo of 0 makes this fraction NaN.
-               AmmoGUIController.Update((float) ammo/ (float)instance.startAmmo);
+               AmmoGUIController.Update((float) ammo/ instance.startAmmo);
             }
         }
 
