@@ -59,14 +59,14 @@ namespace Dalvavex
 
         static   void LoadConfig()
         {
-            Config objectToSerialize = ReadConfigFile();
-            if (objectToSerialize != null)
+            Config savedConfig = ReadConfigFile();
+            if (savedConfig != null)
             {
                 // Matched by name. The first matching saved entry wins, unknown saved names are
                 // ignored, and entities missing from the file keep their current values.
                 foreach (ConfigEntity c in configStaticEntities)
                 {
-                    foreach (ConfigEntitySave e in objectToSerialize.config_List)
+                    foreach (ConfigEntitySave e in savedConfig.config_List)
                     {
                         if (e.entity_Name == c.entityName)
                         {
