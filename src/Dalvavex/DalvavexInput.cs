@@ -115,9 +115,9 @@ namespace Dalvavex
             primaryKeys = new Dictionary<string, KeyCode>();
             secondaryKeys = new Dictionary<string, KeyCode>();
 
-            foreach (KeyController keyMap in keys) {
-                primaryKeys.Add(keyMap.KeyMap, keyMap.PrimaryCode);
-                secondaryKeys.Add(keyMap.KeyMap, keyMap.SecondaryCode);
+            foreach (KeyController key in keys) {
+                primaryKeys.Add(key.KeyMap, key.PrimaryCode);
+                secondaryKeys.Add(key.KeyMap, key.SecondaryCode);
             }
         }
 
